@@ -165,8 +165,7 @@ namespace TorvoLin
         {
             UTF8Encoding utf8 = new UTF8Encoding();
             Byte[] encodedBytes = utf8.GetBytes(unicodeString);
-            String decodedString = utf8.GetString(encodedBytes);
-            return decodedString;
+            return utf8.GetString(encodedBytes);
         }
     }
 }
